@@ -12,8 +12,8 @@ namespace xyz.RegValidate.Tests
     /// </summary>
     public class MachineStoreTests : IDisposable
     {
-        private static readonly string SoftwareKey = NativeGuard.DecodeBase64Unicode("UwBvAGYAdAB3AGEAcgBlAA==");
-        private static readonly string StoreKey = NativeGuard.DecodeBase64Unicode("UwBvAG4AZwBFAGEAcwB5AEMAbwBwAHkA");
+        private static readonly string StorePath = NativeGuard.DecodeBase64Unicode("UwBvAGYAdAB3AGEAcgBlAA==")
+            + "\\" + NativeGuard.DecodeBase64Unicode("UwBvAG4AZwBFAGEAcwB5AEMAbwBwAHkA");
         private static readonly string CountValue = NativeGuard.DecodeBase64Unicode("aABhAHYAZQBDAG8AdQBuAHQA");
 
         private readonly object savedValue;
@@ -22,11 +22,11 @@ namespace xyz.RegValidate.Tests
 
         public MachineStoreTests()
         {
-            using (RegistryKey store = Registry.CurrentUser.OpenSubKey(SoftwareKey + "\\" + StoreKey))
+            using (RegistryKey store = Registry.CurrentUser.OpenSubKey(StorePath))
             {
                 savedValue = store == null ? null : store.GetValue(CountValue);
             }
-            Registry.CurrentUser.DeleteSubKeyTree(SoftwareKey + "\\" + StoreKey, false);
+            Registry.CurrentUser.DeleteSubKeyTree(StorePath, false);
 
             string proc = NativeGuard.DecodeBase64Unicode("VwBpAG4AMwAyAF8AUAByAG8AYwBlAHMAcwBvAHIA");
             string procId = NativeGuard.DecodeBase64Unicode("UAByAG8AYwBlAHMAcwBvAHIASQBkAA==");
@@ -48,7 +48,7 @@ namespace xyz.RegValidate.Tests
         {
             Environment.SetEnvironmentVariable("WMI_DATA", savedWmiData);
             File.Delete(wmiData);
-            Registry.CurrentUser.DeleteSubKeyTree(SoftwareKey + "\\" + StoreKey, false);
+            Registry.CurrentUser.DeleteSubKeyTree(StorePath, false);
             if (savedValue != null)
             {
                 new Regedit().WriteReg(savedValue.ToString());
@@ -67,7 +67,7 @@ namespace xyz.RegValidate.Tests
             Regedit reg = new Regedit();
             string first = reg.ReadReg();
             Assert.Equal("20", reg.DencryptionInfo(first));
-            using (RegistryKey store = Registry.CurrentUser.OpenSubKey(SoftwareKey + "\\" + StoreKey))
+            using (RegistryKey store = Registry.CurrentUser.OpenSubKey(StorePath))
             {
                 Assert.Equal(first, store.GetValue(CountValue));
             }
