@@ -22,20 +22,16 @@ namespace xyz.RegValidate.Tests
         }
 
         [Fact]
-        public void MachineCode_IsTheUppercaseMd5RewrittenAndGrouped()
+        public void MachineCode_IsTheUppercaseMd5WithDigitsAtOneToTenChainedAndGrouped()
         {
             EncryptionCode ec = new EncryptionCode();
             string md5 = ec.GetMd5Code("abc");
             Assert.Equal("900150983CD24FB0D6963F7D28E17F72", md5);
             Assert.Equal("9PPDDPDY-DCD24FB0-D6963F7D-28E17F72", ec.GetFinallyCode(md5));
-        }
 
-        [Fact]
-        public void FinallyCode_ChainsDigitsAtPositionsOneToTenOnly()
-        {
             // Position 0 and everything past 10 stay; 1..9 end as D P D s D D h Y D.
             Assert.Equal("0DPDsDDh-YDABCDEF-01234567-89ABCDEF",
-                new EncryptionCode().GetFinallyCode("0123456789ABCDEF0123456789ABCDEF"));
+                ec.GetFinallyCode("0123456789ABCDEF0123456789ABCDEF"));
         }
 
         [Fact]
