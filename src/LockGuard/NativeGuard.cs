@@ -142,13 +142,11 @@ namespace LockGuard
         internal static string InvertChars(string text)
         {
             string inverted = "";
-            int position;
-            for (position = 0; position < text.Length; position++)
+            for (int position = 0; position < text.Length; position++)
             {
-                inverted += (char)(((byte)255) - (byte)text[position]);
+                inverted += (char)(255 - (byte)text[position]);
             }
-            string result = inverted;
-            return result;
+            return inverted;
         }
     }
 }
