@@ -51,7 +51,6 @@ namespace xyz.RegValidate
             {
                 for (int j = 0; j < c.Length; j++)
                 {
-                    // Original character mapping
                     if (c[k] == 'a') { c[k] = 'c'; } else if (c[k] == 'b') { c[k] = 'd'; }
                     else if (c[k] == 'c') { c[k] = 'b'; } else if (c[k] == 'd') { c[k] = 'U'; }
                     else if (c[k] == 'e') { c[k] = '1'; } else if (c[k] == 'f') { c[k] = '9'; }
